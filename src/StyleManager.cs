@@ -134,7 +134,8 @@ public class StyleManager : MonoBehaviour
     public void Init()
     {
         sudokuGrid = GameObject.Find("Game/SudokuPanel/SudokuGrid").GetComponent<SudokuGrid>();
-        numMenu = GameObject.Find("Game/SudokuPanel/Menu/NumMenu").GetComponent<NumMenu>();
+        // Found through the panel, because the pad is hidden while a menu screen is open.
+        numMenu = sudokuGrid.transform.parent.Find("Menu/NumMenu").GetComponent<NumMenu>();
         defaultNum = sudokuGrid.DefaultText;
         num = sudokuGrid.NumText;
         selectTag = sudokuGrid.SelectTag;

@@ -18,6 +18,8 @@ public class StyleMenu : MonoBehaviour
     {
         menu = GetComponentInParent<Menu>();
         styleManager = GameObject.Find("StyleMaster").GetComponent<StyleManager>();
+        // Back drops the manager's grid and pad references, so they are gathered again on open.
+        styleManager.Init();
         backBtn = transform.Find("BackBtn").GetComponent<Button>();
         customBtn = transform.Find("CustomBtn").GetComponent<Button>();
         lastBtn = transform.Find("LastBtn").GetComponent<Button>();

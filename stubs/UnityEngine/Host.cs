@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -262,7 +263,7 @@ namespace UnityEngine
                     }
                     catch (TargetInvocationException e)
                     {
-                        throw e.InnerException;
+                        ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                     }
                 });
             }
