@@ -86,8 +86,6 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal int order;
-
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }

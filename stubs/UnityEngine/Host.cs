@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool building;
         static float now;
-        static int added;
         internal static string pendingScene;
 
         /// <summary>Runs after the scripts' updates each frame, with the frame's time step (tweens).</summary>
@@ -153,7 +152,6 @@ namespace UnityEngine
 
         internal static void Added(Component component)
         {
-            component.order = added++;
             live.Add(component);
             Refresh(component);
         }
@@ -214,7 +212,6 @@ namespace UnityEngine
                 Component clone = component.Copy();
                 clone.gameObject = copy;
                 copy.components.Add(clone);
-                clone.order = added++;
                 live.Add(clone);
             }
             foreach (Transform child in original.transform.children.ToList())
