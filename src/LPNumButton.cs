@@ -29,6 +29,6 @@ public class LPNumButton : EventTrigger
 
     public override void OnPointerExit(PointerEventData eventData)
     {
-
+        lpGrid.SetNum(-1);
     }
 }

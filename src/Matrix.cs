@@ -30,10 +30,9 @@ public class Matrix
     {
         this.length = array.Length;
         this.array = new int[this.length][];
-        // Every row gets the width of the first row; a longer input row would overflow in the copy
-        // below.
+        // Every row gets the width of its own input row.
         for (int i = 0; i < array.Length; i++)
-            this.array[i] = new int[array[0].Length];
+            this.array[i] = new int[array[i].Length];
         for (int i = 0; i < length; i++)
             //拷贝数组
             // 参数1：被拷贝的数组 
@@ -93,7 +92,7 @@ public class Matrix
     {
         for (int i = 0; i < length; i++)
         {
-            for (int j = 0; j < array[0].Length; j++)
+            for (int j = 0; array[i] != null && j < array[i].Length; j++)
             {
                 UnityEngine.Debug.Log(array[i][j] + seprator);
             }

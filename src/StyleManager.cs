@@ -101,7 +101,11 @@ public class StyleManager : MonoBehaviour
         //0为默认 小于0为自定义 大于0为储存好的样式
         if (index == 0)
         {
-            // Index 0 keeps the colours already set in the scene, so nothing is applied.
+            // Index 0 is the scene's own colours, preset 0. It is applied all the same, because the
+            // static colours and the picker's base outlive a reload and may still hold another theme.
+            Init();
+            ChangeStyle(styles[0]);
+            DisInit();
             return;
         }
 
