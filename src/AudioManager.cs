@@ -75,8 +75,7 @@ public class AudioManager : MonoBehaviour
         // audioGroup; an empty array would throw here.
         int index = Random.Range(0, audioGroup.Length);
         PlayAudio(audioGroup[index]);
-        bool isMute = SaveLoad.LoadBool("IsMute", false);
-        Mute = isMute;
+        Mute = SaveLoad.LoadBool(SaveLoad.MuteKey, false);
     }
 
     // Update is called once per frame

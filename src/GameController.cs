@@ -104,11 +104,11 @@ public class GameController : MonoBehaviour
     /// </summary>
     void LoadData()
     {
-        if (PlayerPrefs.HasKey("DrawSudoku"))
+        if (PlayerPrefs.HasKey(SaveLoad.DrawSudokuKey))
         {
-            AnswerArr = SaveLoad.LoadSudoku("AnswerSudoku");
-            SudokuArr = SaveLoad.LoadSudoku("Sudoku");
-            DrawArr = SaveLoad.LoadSudoku("DrawSudoku");
+            AnswerArr = SaveLoad.LoadSudoku(SaveLoad.AnswerSudokuKey);
+            SudokuArr = SaveLoad.LoadSudoku(SaveLoad.SudokuKey);
+            DrawArr = SaveLoad.LoadSudoku(SaveLoad.DrawSudokuKey);
 
             sudokuGrid.InitUI();
             ShowDrawSudoku();
@@ -116,18 +116,18 @@ public class GameController : MonoBehaviour
         else
         {
             //生成一局题目
-            int level = SaveLoad.LoadInt("Level", 2);
+            int level = SaveLoad.LoadInt(SaveLoad.LevelKey, 2);
             // Level 4 is pushed down to 3 only on the first game after launch, and the lowered
             // value is saved.
             if (level == 4 && gameNum == 0)
             {
                 level = 3;
-                SaveLoad.SaveInt("Level", 3);
+                SaveLoad.SaveInt(SaveLoad.LevelKey, 3);
             }
             CreateSudoku(level);
-            SaveLoad.SaveSudoku("AnswerSudoku", AnswerArr);
-            SaveLoad.SaveSudoku("Sudoku", SudokuArr);
-            SaveLoad.SaveSudoku("DrawSudoku", DrawArr);
+            SaveLoad.SaveSudoku(SaveLoad.AnswerSudokuKey, AnswerArr);
+            SaveLoad.SaveSudoku(SaveLoad.SudokuKey, SudokuArr);
+            SaveLoad.SaveSudoku(SaveLoad.DrawSudokuKey, DrawArr);
 
             //显示
             sudokuGrid.InitUI();
@@ -262,12 +262,11 @@ public class GameController : MonoBehaviour
         sudokuGrid.DisHighLights();
         Debug.Log("Cool");
         SetShowText("");
-        SaveLoad.DeleteKey("DrawSudoku");
+        SaveLoad.DeleteKey(SaveLoad.DrawSudokuKey);
 
         transform.Find("SudokuPanel/Menu").GetComponent<Menu>().Win();
 
-        AudioManager AM = GameObject.Find("AudioMaster").GetComponent<AudioManager>();
-        AM.WinAudio();
+        GameObject.Find("AudioMaster").GetComponent<AudioManager>().WinAudio();
         transform.Find("SudokuPanel/WinMask").gameObject.SetActive(true);
     }
 
@@ -288,13 +287,13 @@ public class GameController : MonoBehaviour
 
         // The saved board is cleared before the reload, so LoadData creates a new puzzle at the
         // saved level.
-        SaveLoad.DeleteKey("DrawSudoku");
+        SaveLoad.DeleteKey(SaveLoad.DrawSudokuKey);
         sudokuGrid.ClearAllTagData();
         mask.color = new Color(0, 0, 0, 0);
         mask.gameObject.SetActive(true);
         GameObject.Find("AudioMaster").GetComponent<AudioManager>().StopAudio();
         gameNum = gameNum + 1;
-        SaveLoad.SaveInt("Level", level);
+        SaveLoad.SaveInt(SaveLoad.LevelKey, level);
         sudokuGrid.ExitScene();
         // The reload waits 1.51 s, which gives the grid's exit animation time to play first.
         Invoke("ReloadScene", 1.51f);
@@ -337,6 +336,6 @@ public class GameController : MonoBehaviour
 
     public void SaveDrawSodoku()
     {
-        SaveLoad.SaveSudoku("DrawSudoku", DrawArr);
+        SaveLoad.SaveSudoku(SaveLoad.DrawSudokuKey, DrawArr);
     }
 }

@@ -96,9 +96,9 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     void Mute()
     {
-        AudioManager AM = GameObject.Find("AudioMaster").GetComponent<AudioManager>();
-        AM.Mute = !AM.Mute;
-        SaveLoad.SaveBool(SaveLoad.MuteKey, AM.Mute);
+        AudioManager audioManager = GameObject.Find("AudioMaster").GetComponent<AudioManager>();
+        audioManager.Mute = !audioManager.Mute;
+        SaveLoad.SaveBool(SaveLoad.MuteKey, audioManager.Mute);
     }
 
     void DeleteAll()

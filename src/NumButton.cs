@@ -277,7 +277,7 @@ public class NumButton : EventTrigger
         TagArr[num - 1] = tag.enabled ? 0 : 1;
         tag.enabled = !tag.enabled;
         tag.color = StyleManager.TagColor;
-        SaveLoad.SaveTag("Tag", TagArr, Row, Column);
+        SaveLoad.SaveTag(SaveLoad.TagKey, TagArr, Row, Column);
     }
 
     void SendNum(int num, int r, int c)
@@ -386,15 +386,15 @@ public class NumButton : EventTrigger
     {
         // The key is "Tag" + row + column, for example "Tag37" for row 3, column 7. It stays
         // unique because both row and column are single digits.
-        if (!PlayerPrefs.HasKey("Tag" + Row.ToString() + Column.ToString()))
+        if (!PlayerPrefs.HasKey(SaveLoad.TagKey + Row.ToString() + Column.ToString()))
         {
             return;
         }
-        TagArr = SaveLoad.LoadTag("Tag", Row, Column);
+        TagArr = SaveLoad.LoadTag(SaveLoad.TagKey, Row, Column);
     }
 
     public void ClearTagData()
     {
-        SaveLoad.DeleteKey("Tag" + Row.ToString() + Column.ToString());
+        SaveLoad.DeleteKey(SaveLoad.TagKey + Row.ToString() + Column.ToString());
     }
 }

@@ -96,7 +96,7 @@ public class NumMenu : MonoBehaviour
         numBtnArr = new Button[10];
         for (int i = 0; i < 10; i++)
         {
-            GameObject btn = UnityEngine.GameObject.Instantiate(menuNumBtnPrefab, numBtn);
+            GameObject btn = Instantiate(menuNumBtnPrefab, numBtn);
             btn.name = ((i + 1) % 10).ToString();
             if (i == 9)
             {

@@ -78,19 +78,17 @@ public class SaveLoad : MonoBehaviour
     #region //bool 读取与存储
     public static void SaveBool(string key, bool isValue)
     {
-        int value = isValue ? 1 : 0;
-        PlayerPrefs.SetInt(key, value);
+        PlayerPrefs.SetInt(key, isValue ? 1 : 0);
     }
     /// <summary>
     /// Only a stored 1 counts as true; any other stored number reads as false.
     /// </summary>
     public static bool LoadBool(string key, bool defaultValue = false)
     {
-        int a = defaultValue ? 1 : 0;
-        int value = PlayerPrefs.GetInt(key, a);
+        int value = PlayerPrefs.GetInt(key, defaultValue ? 1 : 0);
         if (value == 1)
             return true;
-        else return false; ;
+        else return false;
     }
     #endregion
     #region //Int 读取与存储

@@ -71,16 +71,14 @@ public class StyleMenu : MonoBehaviour
     }
     private void LastStyle()
     {
-        string info = styleManager.ChangeLastStyle();
-        styleInfoTxt.text = info;
+        styleInfoTxt.text = styleManager.ChangeLastStyle();
         // Paging through themes wraps at both ends; the manager returns the label for the new
         // theme.
         menu.PushAnim();
     }
     private void NextStyle()
     {
-        string info = styleManager.ChangeNextStyle();
-        styleInfoTxt.text = info;
+        styleInfoTxt.text = styleManager.ChangeNextStyle();
         menu.PushAnim();
     }
 }

@@ -134,13 +134,13 @@ public class BoardTests
         Key(5);
         Key(1);
 
-        Assert.Equal("000010000", PlayerPrefs.GetString("Tag" + r + c));
+        Assert.Equal("000010000", PlayerPrefs.GetString(SaveLoad.TagKey + r + c));
         Assert.True(Cell(r, c).Find("Tags/5").GetComponent<Text>().enabled);
         Assert.False(Cell(r, c).Find("Tags/1").GetComponent<Text>().enabled);
 
         Click(Pad + "TagBtn");
         Enter(r, c, 4);
-        Assert.False(PlayerPrefs.HasKey("Tag" + r + c));
+        Assert.False(PlayerPrefs.HasKey(SaveLoad.TagKey + r + c));
         Assert.False(Cell(r, c).Find("Tags/5").GetComponent<Text>().enabled);
         Assert.Equal("4", Shown(r, c));
     }

@@ -58,7 +58,7 @@ public class MenuTests
         Assert.True(Active(Pad.TrimEnd('/')));
         Assert.Equal(".", Shown(r, c));
         Assert.False(Cell(mr, mc).Find("Tags/6").GetComponent<Text>().enabled);
-        Assert.False(PlayerPrefs.HasKey("Tag" + mr + mc));
+        Assert.False(PlayerPrefs.HasKey(SaveLoad.TagKey + mr + mc));
         Assert.Equal(Saved(SaveLoad.SudokuKey), Saved(SaveLoad.DrawSudokuKey));
     }
 
