@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>The board's jobs, played through the scene as the Player plays them.</summary>
+/// <summary>What the board does, played through the scene as the Player plays it.</summary>
 public class BoardTests
 {
     static int Givens() => Enumerable.Range(0, 81).Count(i => Cell(i / 9, i % 9).Find("DefaultTxt").GetComponent<Text>().enabled);

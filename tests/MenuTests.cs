@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>The menus' jobs, played through the scene as the Player plays them.</summary>
+/// <summary>What the menus do, played through the scene as the Player plays them.</summary>
 public class MenuTests
 {
     const string Main = Screens + "MainMenu/", Style = Screens + "StyleMenu/", Custom = Screens + "CustomMenu/";
