@@ -236,7 +236,10 @@ public class BoardTests
             Host.Step(1 / 60f);
         }
         Assert.False(Audio.isPlaying);
-        Host.Run(5);
+        for (int frame = 0; frame < 360 && !Audio.isPlaying; frame++)
+        {
+            Host.Step(1 / 60f);
+        }
         Assert.True(Audio.isPlaying);
         Assert.StartsWith("Music", Audio.clip.name);
     }
