@@ -230,16 +230,17 @@ public class BoardTests
     public void MusicPlaysAnotherClipWhenIdle()
     {
         Launch();
+        void StepWhile(bool playing, int frames)
+        {
+            for (int frame = 0; frame < frames && Audio.isPlaying == playing; frame++)
+            {
+                Host.Step(1 / 60f);
+            }
+        }
 
-        for (int frame = 0; frame < 600 && Audio.isPlaying; frame++)
-        {
-            Host.Step(1 / 60f);
-        }
+        StepWhile(true, 600);
         Assert.False(Audio.isPlaying);
-        for (int frame = 0; frame < 360 && !Audio.isPlaying; frame++)
-        {
-            Host.Step(1 / 60f);
-        }
+        StepWhile(false, 360);
         Assert.True(Audio.isPlaying);
         Assert.StartsWith("Music", Audio.clip.name);
     }
